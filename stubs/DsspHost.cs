@@ -1,12 +1,14 @@
 // Stand-in for the service runtime, which no registry serves: the host that loads and runs the
 // services. It runs the constructor, keeps the running services by address, binds a caller's proxy
-// port set to a service, carrying messages, replies and notifications across by name, and shuts
-// them all down. Written from the calls this project makes.
+// port set to a service, carrying messages, replies and notifications across by name, shows a
+// service's state to an HTTP GET of its address, and shuts them all down. Written from the calls
+// this project makes.
 namespace Microsoft.Dss.Hosting
 {
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Net;
     using System.Reflection;
     using System.Threading;
     using System.Xml.Serialization;
@@ -36,14 +38,73 @@ namespace Microsoft.Dss.Hosting
         Dictionary<string, KeyValuePair<IPort, Type>> _subscribers = new Dictionary<string, KeyValuePair<IPort, Type>>();
 
         List<ReceiveTask> _receives = new List<ReceiveTask>();
+        HttpListener _http;
 
         /// <summary>
-        /// Starts the dispatcher and the constructor.
+        /// Starts the dispatcher and the constructor, with no HTTP.
         /// </summary>
-        public DsspHost()
+        public DsspHost() : this(0)
+        {
+        }
+
+        /// <summary>
+        /// Starts the dispatcher and the constructor, and serves HTTP on the port on localhost
+        /// unless it is 0.
+        /// </summary>
+        public DsspHost(int httpPort)
         {
             Listen(new ReceiveTask(true, new IReceivable[] { _constructorPort },
                 new Handler<object>[] { delegate(object create) { Create((Create)create); } }));
+            if (httpPort == 0)
+                return;
+            _http = new HttpListener();
+            _http.Prefixes.Add("http://localhost:" + httpPort + "/");
+            _http.Start();
+            Thread server = new Thread(Serve);
+            server.IsBackground = true;
+            server.Start();
+        }
+
+        /// <summary>
+        /// Answers each GET whose path is a running service's address with the state its HttpGet
+        /// replies, as XML; another path gets 404, a Fault 500.
+        /// </summary>
+        void Serve()
+        {
+            while (true)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = _http.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                HttpListenerResponse response = context.Response;
+                ServiceBase service = Find(context.Request.Url.AbsolutePath);
+                if (service == null)
+                {
+                    response.StatusCode = 404;
+                }
+                else
+                {
+                    HttpGet get = new HttpGet(new HttpGetRequestType());
+                    service.MainPort.PostUnknownType(get);
+                    HttpResponseType reply = Receive(get.ResponsePort) as HttpResponseType;
+                    if (reply == null)
+                    {
+                        response.StatusCode = 500;
+                    }
+                    else
+                    {
+                        response.ContentType = "text/xml";
+                        new XmlSerializer(reply.Body.GetType()).Serialize(response.OutputStream, reply.Body);
+                    }
+                }
+                response.Close();
+            }
         }
 
         public ConstructorPort ConstructorPort
@@ -270,6 +331,8 @@ namespace Microsoft.Dss.Hosting
         /// </summary>
         public void Dispose()
         {
+            if (_http != null)
+                _http.Close();
             lock (_receives)
             {
                 foreach (ReceiveTask receive in _receives)

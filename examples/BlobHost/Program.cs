@@ -7,13 +7,14 @@ namespace BlobHost
     using Robotics.Blob.Processor.Proxy;
 
     /// <summary>
-    /// Starts a host, creates the Processor through its proxy and calls each of its operations.
+    /// Starts a host, creates the Processor through its proxy and calls each of its operations,
+    /// then serves its state over HTTP until Enter is pressed.
     /// </summary>
     class Program
     {
         static int Main(string[] args)
         {
-            using (DsspHost host = new DsspHost())
+            using (DsspHost host = new DsspHost(50000))
             {
                 CreateResponse created = DsspHost.Receive(Contract.CreateService(host.ConstructorPort)) as CreateResponse;
                 if (created == null)
@@ -42,6 +43,9 @@ namespace BlobHost
                 Console.WriteLine("Replace: " + Show(DsspHost.Receive(processor.Replace(new ProcessorState()))));
                 Console.WriteLine("Notification: " + Show(DsspHost.Receive(notifications)));
                 Console.WriteLine("Get: " + Show(DsspHost.Receive(processor.Get())));
+
+                Console.WriteLine("Processor at http://localhost:50000" + created.Service + "; press Enter to stop");
+                Console.ReadLine();
             }
             return 0;
         }
