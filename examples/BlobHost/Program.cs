@@ -5,10 +5,12 @@ namespace BlobHost
     using Microsoft.Dss.Hosting;
     using Microsoft.Dss.Services.Constructor;
     using Robotics.Blob.Processor.Proxy;
+    using Diagram = Robotics.Blob.Diagram.Proxy;
 
     /// <summary>
     /// Starts a host, creates the Processor through its proxy and calls each of its operations,
-    /// then serves its state over HTTP until Enter is pressed.
+    /// creates the Diagram and posts its Action, then serves their state over HTTP until Enter is
+    /// pressed.
     /// </summary>
     class Program
     {
@@ -44,7 +46,19 @@ namespace BlobHost
                 Console.WriteLine("Notification: " + Show(DsspHost.Receive(notifications)));
                 Console.WriteLine("Get: " + Show(DsspHost.Receive(processor.Get())));
 
-                Console.WriteLine("Processor at http://localhost:50000" + created.Service + "; press Enter to stop");
+                CreateResponse diagramCreated = DsspHost.Receive(Diagram.Contract.CreateService(host.ConstructorPort)) as CreateResponse;
+                if (diagramCreated == null)
+                {
+                    Console.WriteLine("The Diagram could not be created");
+                    return 1;
+                }
+                Console.WriteLine("Diagram created at " + diagramCreated.Service);
+                Diagram.DiagramOperations diagramPort = new Diagram.DiagramOperations();
+                host.Bind(diagramPort, diagramCreated.Service);
+                Console.WriteLine("Action: " + Show(DsspHost.Receive(diagramPort.Action())));
+
+                Console.WriteLine("Processor at http://localhost:50000{0}, Diagram at http://localhost:50000{1}; press Enter to stop",
+                    created.Service, diagramCreated.Service);
                 Console.ReadLine();
             }
             return 0;
