@@ -101,14 +101,12 @@ namespace Microsoft.Ccr.Core
     /// </summary>
     internal sealed class ReceiveTask : ITask
     {
-        bool _persist;
         IReceivable[] _ports;
         Handler<object>[] _handlers;
         Claim _claim;
 
         public ReceiveTask(bool persist, IReceivable[] ports, Handler<object>[] handlers)
         {
-            _persist = persist;
             _ports = ports;
             _handlers = handlers;
             _claim = new Claim(persist);

@@ -14,11 +14,6 @@ namespace W3C.Soap
             _reason = reason;
         }
 
-        public string Reason
-        {
-            get { return _reason; }
-        }
-
         public override string ToString()
         {
             return "Fault: " + _reason;
@@ -162,20 +157,13 @@ namespace Microsoft.Dss.Core.Attributes
     }
 
     /// <summary>
-    /// Marks a method that handles the operation type of its parameter.
+    /// Marks a method that handles the operation type of its parameter. Every handler of a service
+    /// runs alone under the service's lock, so Exclusive and Concurrent ones are run alike.
     /// </summary>
     public class ServiceHandlerAttribute : Attribute
     {
-        ServiceHandlerBehavior _behavior;
-
         public ServiceHandlerAttribute(ServiceHandlerBehavior behavior)
         {
-            _behavior = behavior;
-        }
-
-        public ServiceHandlerBehavior Behavior
-        {
-            get { return _behavior; }
         }
     }
 }

@@ -5,7 +5,6 @@ namespace Robotics.Blob.Tests
     using System.Net.Sockets;
     using Microsoft.Dss.Core.DsspHttp;
     using Microsoft.Dss.Hosting;
-    using Microsoft.Dss.Services.Constructor;
     using Robotics.Blob.Processor.Proxy;
     using Xunit;
 
@@ -24,9 +23,7 @@ namespace Robotics.Blob.Tests
             using (DsspHost host = new DsspHost(port))
             using (HttpClient client = new HttpClient())
             {
-                CreateResponse created = Assert.IsType<CreateResponse>(DsspHost.Receive(Contract.CreateService(host.ConstructorPort)));
-                ProcessorOperations processor = new ProcessorOperations();
-                host.Bind(processor, created.Service);
+                ProcessorOperations processor = ProcessorTests.Start(host);
                 Assert.IsType<ProcessorState>(Assert.IsType<HttpResponseType>(DsspHost.Receive(processor.HttpGet())).Body);
 
                 HttpResponseMessage state = client.GetAsync("http://localhost:" + port + "/blob/processor").Result;

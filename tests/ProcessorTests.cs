@@ -14,7 +14,7 @@ namespace Robotics.Blob.Tests
     /// </summary>
     public class ProcessorTests
     {
-        static ProcessorOperations Start(DsspHost host)
+        internal static ProcessorOperations Start(DsspHost host)
         {
             CreateResponse created = Assert.IsType<CreateResponse>(DsspHost.Receive(Contract.CreateService(host.ConstructorPort)));
             ProcessorOperations processor = new ProcessorOperations();
