@@ -198,8 +198,8 @@ namespace Robotics.Blob.Processor
 
             /// <summary>
             /// Posts to both completion ports once the count falls to or below the items still held
-            /// by joins, so one handler run can signal twice if later decrements also stay at or
-            /// below that figure.
+            /// by joins whose every port is filled, so one handler run can signal twice if later
+            /// decrements also stay at or below that figure.
             /// </summary>
             protected void Decrement()
             {
@@ -217,14 +217,12 @@ namespace Robotics.Blob.Processor
                         else
                             countDiscount = false;
                     }
-                    // Pending items are only added when some port of the join is empty; a join
-                    // with every port filled adds nothing to the discount.
-                    if (!countDiscount)
+                    if (countDiscount)
                         discount += pendingCount;
                 }
 
-                // Example: count 3, one join with two ports holding 1 and 0 items gives discount
-                // 1, so the decrement to 2 does not signal and the next one, to 1, does.
+                // Example: count 3, one join with two ports holding 1 item each gives discount 2,
+                // so the decrement to 2 signals; with 1 and 0 items the discount is 0.
                 if (System.Threading.Interlocked.Decrement(ref _count) <= discount)
                 {
                     _shutdown.Post(EmptyValue.SharedInstance);
