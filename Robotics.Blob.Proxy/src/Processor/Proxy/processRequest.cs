@@ -54,9 +54,7 @@ namespace Robotics.Blob.Processor.Proxy
                             typedTarget.Blobs = new System.Collections.Generic.List<Int32>();
                             foreach (Int32 cloneItem in this.Blobs)
                             {
-                                Int32 cloneTmp1;
-                                cloneTmp1 = cloneItem;
-                                typedTarget.Blobs.Add(cloneTmp1);
+                                typedTarget.Blobs.Add(cloneItem);
                             }
                         
             }
@@ -76,9 +74,7 @@ namespace Robotics.Blob.Processor.Proxy
                                 tmp.Blobs = new System.Collections.Generic.List<Int32>();
                                 foreach (Int32 cloneItem in this.Blobs)
                                 {
-                                    Int32 cloneTmp0;
-                                    cloneTmp0 = cloneItem;
-                                    tmp.Blobs.Add(cloneTmp0);
+                                    tmp.Blobs.Add(cloneItem);
                                 }
                             
                 }
