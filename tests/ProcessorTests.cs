@@ -10,7 +10,7 @@ namespace Robotics.Blob.Tests
     using Xunit;
 
     /// <summary>
-    /// The Processor's jobs through its proxy, as the example host joins them.
+    /// The Processor's operations through its proxy, as the example host joins them.
     /// </summary>
     public class ProcessorTests
     {
